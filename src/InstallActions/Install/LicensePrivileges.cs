@@ -22,21 +22,19 @@ namespace Setup.Core.InstallActions.Install
 
         private bool AllUsersProfile(out string profilePath)
         {
-            bool break_jump = false;
-            profilePath = null;
             profilePath = Environment.GetEnvironmentVariable("ALLUSERSPROFILE");
             if (!string.IsNullOrEmpty(profilePath))
             {
                 return true;
             }
-            return break_jump;
+            return false;
         }
 
         public override void Commit()
         {
             try
             {
-                string apipath = null;
+                string apipath;
                 if (!this.AllUsersProfile(out apipath))
                 {
                     Log.Instance.Write("Profile path not found");
