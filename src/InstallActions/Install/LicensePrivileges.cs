@@ -34,15 +34,15 @@ namespace Setup.Core.InstallActions.Install
         {
             try
             {
-                string apipath;
-                if (!this.AllUsersProfile(out apipath))
+                string profilePath;
+                if (!this.AllUsersProfile(out profilePath))
                 {
                     Log.Instance.Write("Profile path not found");
                     return;
                 }
-                string str = this.fsManip.CreateDir(apipath, "ZaltaVex\\Licenses");
-                Log.Instance.Write(string.Format("Setting ACL on {0}", str));
-                this.m_dirInfo = Directory.CreateDirectory(str);
+                string licensesPath = this.fsManip.CreateDir(profilePath, "ZaltaVex\\Licenses");
+                Log.Instance.Write(string.Format("Setting ACL on {0}", licensesPath));
+                this.m_dirInfo = Directory.CreateDirectory(licensesPath);
                 DirectorySecurity accessControl = this.m_dirInfo.GetAccessControl();
                 SecurityIdentifier identity = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
                 this.m_accessRule = new FileSystemAccessRule(identity, FileSystemRights.ReadData | FileSystemRights.WriteData | FileSystemRights.AppendData | FileSystemRights.ReadExtendedAttributes | FileSystemRights.WriteExtendedAttributes | FileSystemRights.ExecuteFile | FileSystemRights.ReadAttributes | FileSystemRights.WriteAttributes | FileSystemRights.Delete | FileSystemRights.ReadPermissions | FileSystemRights.Synchronize, InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit, PropagationFlags.None, AccessControlType.Allow);
@@ -56,27 +56,27 @@ namespace Setup.Core.InstallActions.Install
                 this.m_lastError = Localizer.Instance.GetText("EXCP_DIRNOTFOUND");
                 Installer.Instance.Installation.Fail();
             }
-            catch (IOException exception2)
+            catch (IOException exception)
             {
-                Log.Instance.Write(string.Format("{0} {1}", exception2.Message, exception2.StackTrace));
+                Log.Instance.Write(string.Format("{0} {1}", exception.Message, exception.StackTrace));
                 this.m_lastError = Localizer.Instance.GetText("EXCP_IOPROBLEM");
                 Installer.Instance.Installation.Fail();
             }
-            catch (NotSupportedException exception3)
+            catch (NotSupportedException exception)
             {
-                Log.Instance.Write(string.Format("{0} {1}", exception3.Message, exception3.StackTrace));
+                Log.Instance.Write(string.Format("{0} {1}", exception.Message, exception.StackTrace));
                 this.m_lastError = Localizer.Instance.GetText("EXCP_NOTSUPPORTED");
                 Installer.Instance.Installation.Fail();
             }
-            catch (UnauthorizedAccessException exception4)
+            catch (UnauthorizedAccessException exception)
             {
-                Log.Instance.Write(string.Format("{0} {1}", exception4.Message, exception4.StackTrace));
+                Log.Instance.Write(string.Format("{0} {1}", exception.Message, exception.StackTrace));
                 this.m_lastError = Localizer.Instance.GetText("EXCP_UNAUTHORIZED");
                 Installer.Instance.Installation.Fail();
             }
-            catch (Exception exception5)
+            catch (Exception exception)
             {
-                Log.Instance.Write(string.Format("{0} {1}", exception5.Message, exception5.StackTrace));
+                Log.Instance.Write(string.Format("{0} {1}", exception.Message, exception.StackTrace));
                 this.m_lastError = Localizer.Instance.GetText("EXCP_GENERAL");
                 Installer.Instance.Installation.Fail();
             }
